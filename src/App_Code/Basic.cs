@@ -1,6 +1,5 @@
 using System.Data;
 using System.Text;
-using BaseClass.Data;
 
 /// <summary>
 /// 外科聯絡單資料存取
@@ -13,7 +12,7 @@ public class Basic
     /// </summary>
     private DataRow GetSurgeryMain(string strHospitalID, string strTransID, string strOperativeNo)
     {
-        DataTable dt = Query("SELECT SM_ID, SM_SURGERYID, SM_VERIFYTABLES FROM SURGERY_MAIN WHERE SM_HOSPITALID = ? AND SM_TRANSID = ? AND SM_OPERATIVENO = ?", strHospitalID, strTransID, strOperativeNo);
+        DataTable dt = ProjSettings.Query("SELECT SM_ID, SM_SURGERYID, SM_VERIFYTABLES FROM SURGERY_MAIN WHERE SM_HOSPITALID = ? AND SM_TRANSID = ? AND SM_OPERATIVENO = ?", strHospitalID, strTransID, strOperativeNo);
         return dt.Rows.Count > 0 ? dt.Rows[0] : null;
     }
 
@@ -43,7 +42,7 @@ public class Basic
     /// <param name="dtChapter">章節(CP_TABLENAME, CP_SURGERYGROUP), 依順序</param>
     public DataTable GetSurgeryColumns(string strSurgeryID, out DataTable dtChapter)
     {
-        DataTable dt = Query("SELECT p.*, c.DATA_TYPE AS SYS_COLTYPE, COALESCE(c.CHARACTER_MAXIMUM_LENGTH, c.NUMERIC_PRECISION) AS SYS_COLLEN FROM SURGERY_COLUMNS p LEFT JOIN information_schema.COLUMNS c ON c.TABLE_SCHEMA = DATABASE() AND c.TABLE_NAME = p.CP_TABLENAME AND c.COLUMN_NAME = p.CP_COLUMNNAME WHERE p.CP_SURGERYID = ? ORDER BY p.CP_COMPARISONID", strSurgeryID);
+        DataTable dt = ProjSettings.Query("SELECT p.*, c.DATA_TYPE AS SYS_COLTYPE, COALESCE(c.CHARACTER_MAXIMUM_LENGTH, c.NUMERIC_PRECISION) AS SYS_COLLEN FROM SURGERY_COLUMNS p LEFT JOIN information_schema.COLUMNS c ON c.TABLE_SCHEMA = DATABASE() AND c.TABLE_NAME = p.CP_TABLENAME AND c.COLUMN_NAME = p.CP_COLUMNNAME WHERE p.CP_SURGERYID = ? ORDER BY p.CP_COMPARISONID", strSurgeryID);
         dtChapter = dt.DefaultView.ToTable(true, "CP_TABLENAME", "CP_SURGERYGROUP");
         return dt;
     }
@@ -54,7 +53,7 @@ public class Basic
     public string GetSurgerySql(string strHospitalID, string strTransID, string strOperativeNo)
     {
         DataRow drMain = GetSurgeryMain(strHospitalID, strTransID, strOperativeNo);
-        DataTable dtColumns = Query("SELECT DISTINCT CP_TABLENAME, CP_COLUMNNAME FROM SURGERY_COLUMNS");
+        DataTable dtColumns = ProjSettings.Query("SELECT DISTINCT CP_TABLENAME, CP_COLUMNNAME FROM SURGERY_COLUMNS");
         StringBuilder sbSql = new StringBuilder("SELECT m.SM_OPERATIVENO");
         foreach (DataRow dr in dtColumns.Rows)
         {
@@ -69,16 +68,4 @@ public class Basic
         return sbSql.ToString();
     }
     #endregion
-
-    /// <summary>
-    /// 以參數查詢資料表, 錯誤時拋出例外
-    /// </summary>
-    private DataTable Query(string strSql, params object[] objParams)
-    {
-        DataTable dt;
-        DB db = DB.CreateDB(ProjSettings.GetOdbcConnSettings(ProjSettings.DsnKinds.Basic));
-        db.GetDataTable(out dt, strSql, objParams);
-        if (db.Exception != null) throw db.Exception;
-        return dt;
-    }
 }

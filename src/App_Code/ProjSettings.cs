@@ -23,9 +23,17 @@ public static class ProjSettings
     /// </summary>
     public static DataTable GetWordTypeTable(string strSystem, string strType)
     {
+        return Query("SELECT WT_VALUE AS value, WT_DISPLAY AS display FROM WORD_TYPE WHERE WT_SYSTEM = ? AND WT_TYPE = ? ORDER BY WT_SORT", strSystem, strType);
+    }
+
+    /// <summary>
+    /// 以參數查詢Basic資料庫的資料表, 錯誤時拋出例外
+    /// </summary>
+    public static DataTable Query(string strSql, params object[] objParams)
+    {
         DataTable dt;
         DB db = DB.CreateDB(GetOdbcConnSettings(DsnKinds.Basic));
-        db.GetDataTable(out dt, "SELECT WT_VALUE AS value, WT_DISPLAY AS display FROM WORD_TYPE WHERE WT_SYSTEM = ? AND WT_TYPE = ? ORDER BY WT_SORT", strSystem, strType);
+        db.GetDataTable(out dt, strSql, objParams);
         if (db.Exception != null) throw db.Exception;
         return dt;
     }
