@@ -191,7 +191,7 @@ public partial class Modules_Basic_dw_Basic_dw_mnt_05 : ProjBasePage
 
             sbHtml.Append("<div class='inlineblock rightspace'>");
             sbHtml.Append("<input type='radio' name='div" + strID + "' id='radio_div" + strID + "_other' " + strChecked + strProDisabled + ">");
-            sbHtml.Append("<input mainid='radio_div" + strID + "_other' class='other' type='text' value='" + HttpUtility.HtmlAttributeEncode(strSelectValue) + "' " + strOtherMaxLength + (bdisabled ? " disabled='disabled'" : "") + ">");
+            sbHtml.Append("<input mainid='radio_div" + strID + "_other' class='other' type='text' value='" + HttpUtility.HtmlAttributeEncode(strChecked == "" ? "" : strSelectValue) + "' " + strOtherMaxLength + (bdisabled ? " disabled='disabled'" : "") + ">");
             sbHtml.Append("</div>");
         }
         sbHtml.Append("</div>");
