@@ -17,7 +17,7 @@ public partial class Modules_Basic_dw_Basic_dw_mnt_05 : ProjBasePage
     private void GetRequestValue()
     {
         m_HOSPITAL_ID = GetQueryString<String>("hospitalid", "");
-        m_HOSPITAL_ID = ((UserInfo)UserInfo.GetCurrent()).login_SysType;
+        m_HOSPITAL_ID = UserInfo.GetCurrent().login_SysType;
         m_TransID = GetQueryString<String>("transid", "");
         m_OperativeNo = GetQueryString<String>("opno", "");
         m_SurgeryID = GetQueryString<String>("surgeryid", "");
