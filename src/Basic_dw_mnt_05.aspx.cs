@@ -65,24 +65,24 @@ public partial class Modules_Basic_dw_Basic_dw_mnt_05 : ProjBasePage
         string strVerifyTables = m_Basic.GetVerifyTables(m_HOSPITAL_ID, m_TransID, m_OperativeNo);
         DataRow drSurgery = GetSurgeryData(m_HOSPITAL_ID, m_TransID, m_OperativeNo);
         html.Append("<div class='menu'><ul>");
-        foreach (DataRow dt in dtChapter.Rows)
+        foreach (DataRow drChapter in dtChapter.Rows)
         {
-            html.Append("<li class='" + dt["CP_SURGERYGROUP"] + " ui-corner-all' linkid='div" + dt["CP_TABLENAME"].ToString().Replace("_", "") + "' tabindex='0'>" + dt["CP_TABLENAME"].ToString().Replace("_", " ") + "</li>");
+            html.Append("<li class='" + drChapter["CP_SURGERYGROUP"] + " ui-corner-all' linkid='div" + drChapter["CP_TABLENAME"].ToString().Replace("_", "") + "' tabindex='0'>" + drChapter["CP_TABLENAME"].ToString().Replace("_", " ") + "</li>");
         }
         html.Append("</ul></div>");
         string[] dateFormat = { "yyyy/M/d tt hh:mm:ss", "yyyy/MM/dd tt hh:mm:ss", "yyyy/MM/dd HH:mm:ss", "yyyy/M/d HH:mm:ss", "yyyy/M/d", "yyyy/MM/dd" };
         html.Append("<div class='contentarea'>");
-        foreach (DataRow dtChapterRow in dtChapter.Rows)
+        foreach (DataRow drChapter in dtChapter.Rows)
         {
             bool blVerify = false;
-            if (("," + strVerifyTables + ",").Contains("," + dtChapterRow["CP_TABLENAME"].ToString() + ",")) blVerify = true;
+            if (("," + strVerifyTables + ",").Contains("," + drChapter["CP_TABLENAME"].ToString() + ",")) blVerify = true;
 
             DataView dvColumns = dtColumnsValue.DefaultView;
-            dvColumns.RowFilter = "CP_TABLENAME='" + dtChapterRow["CP_TABLENAME"] + "'";
+            dvColumns.RowFilter = "CP_TABLENAME='" + drChapter["CP_TABLENAME"] + "'";
             if (dvColumns.Count > 0)
             {
-                html.Append("<div id='div" + dtChapterRow["CP_TABLENAME"].ToString().Replace("_", "") + "' class='block'>");
-                html.Append("<h1 class='" + dtChapterRow["CP_SURGERYGROUP"].ToString() + " ui-corner-top inlineblock'>" + dtChapterRow["CP_TABLENAME"].ToString().Replace("_", " ") + "&nbsp;&nbsp;");
+                html.Append("<div id='div" + drChapter["CP_TABLENAME"].ToString().Replace("_", "") + "' class='block'>");
+                html.Append("<h1 class='" + drChapter["CP_SURGERYGROUP"].ToString() + " ui-corner-top inlineblock'>" + drChapter["CP_TABLENAME"].ToString().Replace("_", " ") + "&nbsp;&nbsp;");
                 html.Append("</h1>");
                 html.Append("<table class='ui-custom-formview' style='table-layout:fixed'>");
                 foreach (DataRowView drv in dvColumns)
