@@ -94,7 +94,7 @@ public partial class Modules_Basic_dw_Basic_dw_mnt_05 : ProjBasePage
                     switch (drv["CP_TYPE"].ToString())
                     {
                         case "0":
-                            strHTML = GetRadioHtml(strID, drv["CP_COLUMNREFCODE"].ToString(), blVerify, drv["CP_ISNULL"].ToString().ToLower() == "n" ? true : false, drv["CP_OTHER"].ToString().ToLower() == "y" ? true : false, drv["CP_OTHERLENGTH"].ToString() == "" ? 0 : Convert.ToInt16(drv["CP_OTHERLENGTH"]), drSurgery[strID].ToString());
+                            strHTML = GetRadioHtml(strID, drv["CP_COLUMNREFCODE"].ToString(), blVerify, drv["CP_ISNULL"].ToString().ToLower() == "n", drv["CP_OTHER"].ToString().ToLower() == "y", drv["CP_OTHERLENGTH"].ToString() == "" ? 0 : Convert.ToInt16(drv["CP_OTHERLENGTH"]), drSurgery[strID].ToString());
                             break;
                         case "2":
                             string strColType = drv["SYS_COLTYPE"].ToString();
