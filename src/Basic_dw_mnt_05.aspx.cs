@@ -54,8 +54,8 @@ public partial class Modules_Basic_dw_Basic_dw_mnt_05 : ProjBasePage
     private string GetSurgeryHtml()
     {
         StringBuilder html = new StringBuilder();
-        DataTable dtColumnsValue = new DataTable();
-        DataTable dtChapter = new DataTable();
+        DataTable dtColumnsValue;
+        DataTable dtChapter;
         string strSurgeryID = m_SurgeryID;
         if (strSurgeryID == "")
         {
@@ -211,15 +211,13 @@ public partial class Modules_Basic_dw_Basic_dw_mnt_05 : ProjBasePage
         DB db = DB.CreateDB(ProjSettings.GetOdbcConnSettings(ProjSettings.DsnKinds.Basic));
         try
         {
-            StringBuilder strbSql = new StringBuilder();
-            strbSql.Append(m_Basic.GetSurgerySql(strHospitalID, strTransID, strOperativeNo));
+            string strSql = m_Basic.GetSurgerySql(strHospitalID, strTransID, strOperativeNo);
             //取外科聯絡單資料
-            if (db.Query(out dr,strbSql.ToString()) == false)
+            if (db.Query(out dr, strSql) == false)
             {
                 if (db.Exception != null) throw new Exception(db.Exception.Message);
-                DataTable dt = new DataTable();
-                db.GetDataTable(out dt, strbSql.ToString());
-                dr = dt.NewRow();
+                DataTable dt;
+                db.GetDataTable(out dt, strSql);
                 DB.CreatEmptyRow(out dr, dt);
                 foreach (DataColumn dc in dr.Table.Columns)
                 {
